@@ -629,15 +629,16 @@ namespace RapidSharePlus
             if (File.Exists(ConfigFile))
             {
                 XmlSerializer reader = new XmlSerializer(typeof(Config));
-                FileStream stream = new FileStream(ConfigFile, FileMode.Open);
-                // DTDs are refused and no resolver is set, so the file cannot make the reader
-                // fetch external entities.
-                XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
-                XmlReader xmlReader = XmlReader.Create(stream, settings);
-                config = (Config)reader.Deserialize(xmlReader);
-                // Close the XmlReader before the underlying stream it reads from.
-                xmlReader.Close();
-                stream.Close();
+                // Both are closed even when the file is malformed and Deserialize throws, the
+                // XmlReader before the underlying stream it reads from.
+                using (FileStream stream = new FileStream(ConfigFile, FileMode.Open))
+                {
+                    // DTDs are refused and no resolver is set, so the file cannot make the reader
+                    // fetch external entities.
+                    XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
+                    using (XmlReader xmlReader = XmlReader.Create(stream, settings))
+                        config = (Config)reader.Deserialize(xmlReader);
+                }
             }
         }
 

@@ -142,12 +142,15 @@ namespace RapidSharePlus.Tests
         }
 
         [Fact]
-        public void Load_FileHoldingADtd_IsRefused()
+        public void Load_FileHoldingADtd_IsRefusedAndLetGo()
         {
             File.WriteAllText(ConfigFile, "<?xml version=\"1.0\"?><!DOCTYPE Config [<!ENTITY e \"x\">]><Config><ExDownArg>&e;</ExDownArg></Config>");
 
             var error = Assert.Throws<InvalidOperationException>(() => new frmConfig());
             Assert.IsType<XmlException>(error.InnerException);
+            // The refused file is let go, so it can be mended and read.
+            Write(Saved());
+            AssertSame(Saved(), Shown(Open()));
         }
 
         [Fact]
