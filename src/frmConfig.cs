@@ -628,7 +628,7 @@ namespace RapidSharePlus
             // With no file, the Config created at field initialisation is used unchanged.
             if (File.Exists(ConfigFile))
             {
-                XmlSerializer reader = new XmlSerializer(typeof(Config));
+                XmlSerializer serializer = new XmlSerializer(typeof(Config));
                 // Both are closed even when the file is malformed and Deserialize throws, the
                 // XmlReader before the underlying stream it reads from.
                 using (FileStream stream = new FileStream(ConfigFile, FileMode.Open))
@@ -637,7 +637,7 @@ namespace RapidSharePlus
                     // fetch external entities.
                     XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
                     using (XmlReader xmlReader = XmlReader.Create(stream, settings))
-                        config = (Config)reader.Deserialize(xmlReader);
+                        config = (Config)serializer.Deserialize(xmlReader);
                 }
             }
         }
